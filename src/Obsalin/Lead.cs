@@ -1,0 +1,13 @@
+/*
+ * One kept listing with its seller's name and phone.
+ */
+namespace Obsalin
+{
+    public class Lead
+    {
+        public string Id { get; set; }
+        public string Title { get; set; }
+        public string Name { get; set; }
+        public string Phone { get; set; }
+    }
+}

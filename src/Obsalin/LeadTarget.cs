@@ -1,0 +1,12 @@
+/*
+ * One listing that a search found.
+ */
+namespace Obsalin
+{
+    public class LeadTarget
+    {
+        public string Id { get; set; }
+        public string Title { get; set; }
+        public string UserId { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+/*
+ * One step of a run: when it happened and what it was.
+ */
+using System;
+
+namespace Obsalin
+{
+    public class Log
+    {
+        public DateTime Time { get; set; }
+        public string Message { get; set; }
+    }
+}
