@@ -9,20 +9,19 @@ using System.Text;
 internal class Module1
 {
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public static string SERT(string e, int n)
+	public static string SERT(string text, int key)
 	{
 		// Callers from any other assembly get null instead of a result.
 		if (Assembly.GetExecutingAssembly().FullName != Assembly.GetCallingAssembly().FullName)
 		{
 			return null;
 		}
-		StringBuilder x = new StringBuilder();
-		string pg = e;
-		for (int pe = 0; pe < pg.Length; pe++)
+		StringBuilder builder = new StringBuilder();
+		for (int i = 0; i < text.Length; i++)
 		{
-			char pf = pg[pe];
-			x.Append((char)(pf ^ n));
+			char c = text[i];
+			builder.Append((char)(c ^ key));
 		}
-		return x.ToString();
+		return builder.ToString();
 	}
 }
