@@ -173,8 +173,8 @@ namespace Obsalin
 		{
 			Username = "";
 			Password = "";
-			PhoneFormat = global::Module1.SERT("킠", 2011669907);
-			FilterPhoneInitial = global::Module1.SERT("쇭", 1857208789);
+			PhoneFormat = Module1.SERT("킠", 2011669907);
+			FilterPhoneInitial = Module1.SERT("쇭", 1857208789);
 			IsSaveOnlyHasPhone = false;
 			IntervalListMin = 1;
 			IntervalListMax = 5;
