@@ -1,7 +1,6 @@
 /*
  * Builds a new string by XOR-ing each character with an integer key.
  */
-using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;

@@ -3,10 +3,6 @@
  * forwards Start, Stop and ResetCount to the working form.
  */
 using System.Threading.Tasks;
-using System.Runtime.CompilerServices;
-using Microsoft.CSharp.RuntimeBinder;
-using System.Windows.Forms;
-using System.Security.Cryptography;
 
 namespace Obsalin
 {
