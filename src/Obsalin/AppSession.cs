@@ -37,7 +37,7 @@ namespace Obsalin
         public DateTime LastUpdate { get; set; }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="T:Obsalin.AppSession" /> class.
+        /// Initializes a new instance of the <see cref="AppSession" /> class.
         /// </summary>
         public AppSession(string code, string name, AppSettings cfg)
         {
